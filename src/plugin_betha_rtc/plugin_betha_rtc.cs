@@ -301,7 +301,7 @@ namespace plugins
             str.Read(data, 0, (int)(str.Length));
             string xmlString = System.Text.Encoding.UTF8.GetString(data);
 
-            xmlString = xmlString.Replace("<?xml version=\"1.0\"?>", "");
+            xmlString = Regex.Replace(xmlString, @"<\?xml[^>]*\?>", "");
             xmlString = CriaSoapEnvelope("RecepcionarDpsEnvio", xmlString);
 
             Log.WriteLine("ENVIO convertido\r\n" + xmlString);
