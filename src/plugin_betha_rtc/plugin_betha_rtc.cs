@@ -1019,10 +1019,6 @@ namespace plugins
                     dest.infDPS.interm.CAEPF = null;
                     dest.infDPS.interm.IM = declaracaoOrig.Intermediario.IdentificacaoIntermediario.InscricaoMunicipal;
                     dest.infDPS.interm.xNome = declaracaoOrig.Intermediario.RazaoSocial;
-                    dest.infDPS.interm.end.xLgr = null;
-                    dest.infDPS.interm.end.nro = null;
-                    dest.infDPS.interm.end.xCpl = null;
-                    dest.infDPS.interm.end.xBairro = null;
                     dest.infDPS.interm.fone = null;
                     dest.infDPS.interm.email = null;
                 }
@@ -1367,13 +1363,13 @@ namespace plugins
 
                         dest.infDPS.valores.trib.tribFed.piscofins.pAliqPis = "0.65";
                         decimal nValorPis = declaracaoOrig.Servico.Valores.ValorServicos * (Convert.ToDecimal(0.65) / 100);
-                        dest.infDPS.valores.trib.tribFed.piscofins.vPis = nValorPis.ToString("N2").Replace(",", ".");
+                        dest.infDPS.valores.trib.tribFed.piscofins.vPis = nValorPis.ToString("#0.00").Replace(",", ".");
 
                         dest.infDPS.valores.trib.tribFed.piscofins.vBCPisCofins = declaracaoOrig.Servico.Valores.ValorServicos.ToString().Replace(",", ".");
 
                         dest.infDPS.valores.trib.tribFed.piscofins.pAliqCofins = "3.00";
                         decimal nValorCofins = declaracaoOrig.Servico.Valores.ValorServicos * (Convert.ToDecimal(3) / 100);
-                        dest.infDPS.valores.trib.tribFed.piscofins.vCofins = nValorCofins.ToString("N2").Replace(",", ".");
+                        dest.infDPS.valores.trib.tribFed.piscofins.vCofins = nValorCofins.ToString("#0.00").Replace(",", ".");
 
                     }
                     else
