@@ -61,6 +61,7 @@ namespace tests
             Directory.Delete(pasta, true);
         }
 
+        // Writes the configurador with these lines and then codigoIbge; for a repeated field the first line wins.
         protected static void Configura(params string[] linhas)
         {
             File.WriteAllLines(Path.Combine("configurador", CNPJ + ".ini"), linhas);
