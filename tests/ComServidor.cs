@@ -68,7 +68,7 @@ namespace tests
             File.AppendAllText(Path.Combine("configurador", CNPJ + ".ini"), "codigoIbge=4204202\n");
         }
 
-        protected static T Amostra<T>(string arquivo)
+        internal static T Amostra<T>(string arquivo)
         {
             using (FileStream leitor = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "amostras", arquivo)))
                 return (T)new XmlSerializer(typeof(T)).Deserialize(leitor);
@@ -105,7 +105,7 @@ namespace tests
         }
 
         // Text of the element reached by the local names of caminho ("a/b/c"), below no; null when absent.
-        protected static string Valor(XmlNode no, string caminho)
+        internal static string Valor(XmlNode no, string caminho)
         {
             foreach (string nome in caminho.Split('/'))
             {

@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using nfsecomum;
 using nfsetipos;
 using Xunit;
+using static tests.ComServidor;
 
 namespace tests
 {
@@ -14,14 +15,11 @@ namespace tests
 
         private static BeltaroCancelarNfseEnvio Pedido(string ambiente, string documento, ItemChoiceType tipo, int codigo)
         {
-            using (FileStream leitor = File.OpenRead(Path.Combine(System.AppContext.BaseDirectory, "amostras", "CancelarNfse.xml")))
-            {
-                var envio = (BeltaroCancelarNfseEnvio)new XmlSerializer(typeof(BeltaroCancelarNfseEnvio)).Deserialize(leitor);
-                envio.Ambiente = ambiente;
-                envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj = new tcCpfCnpj { Item = documento, ItemElementName = tipo };
-                envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.CodigoCancelamento = codigo;
-                return envio;
-            }
+            var envio = Amostra<BeltaroCancelarNfseEnvio>("CancelarNfse.xml");
+            envio.Ambiente = ambiente;
+            envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj = new tcCpfCnpj { Item = documento, ItemElementName = tipo };
+            envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.CodigoCancelamento = codigo;
+            return envio;
         }
 
         private static XmlElement Escreve<T>(T evento)
@@ -30,13 +28,8 @@ namespace tests
             new XmlSerializer(typeof(T)).Serialize(texto, evento);
             var doc = new XmlDocument();
             doc.LoadXml(texto.ToString());
+            Assert.Equal("http://www.betha.com.br/e-nota-dps", doc.DocumentElement.NamespaceURI);
             return doc.DocumentElement;
-        }
-
-        private static string Valor(XmlElement pai, string nome)
-        {
-            XmlNodeList lista = pai.GetElementsByTagName(nome, "http://www.betha.com.br/e-nota-dps");
-            return lista.Count == 0 ? null : lista[0].InnerText;
         }
 
         [Fact]
@@ -59,7 +52,7 @@ namespace tests
             Assert.Equal("12345678000195", Valor(infPedReg, "CNPJAutor"));
             Assert.Equal(CHAVE, Valor(infPedReg, "chNFSe"));
             Assert.Equal("001", Valor(infPedReg, "nPedRegEvento"));
-            Assert.Equal("Cancelamento de NFS-e", Valor((XmlElement)infPedReg.GetElementsByTagName("e101101", "*")[0], "xDesc"));
+            Assert.Equal("Cancelamento de NFS-e", Valor(infPedReg, "e101101/xDesc"));
             Assert.Equal("01", Valor(infPedReg, "cMotivo"));
             Assert.Equal("1 - Erro na Emissão", Valor(infPedReg, "xMotivo"));
         }
