@@ -129,15 +129,16 @@ namespace betha_ws
             ultimoNumero[prestador] = ++numero;
             int protocolo = ++ultimoProtocolo;
             DateTime agora = DateTime.Now;
+            string cLocEmi = Valor(infDps, "cLocEmi");
 
-            string chave = Valor(infDps, "cLocEmi").PadLeft(7, '0') + Valor(infDps, "tpAmb") + (cnpj == null ? "1" : "2")
+            string chave = cLocEmi.PadLeft(7, '0') + Valor(infDps, "tpAmb") + (cnpj == null ? "1" : "2")
                            + prestador.PadLeft(14, '0') + numero.ToString().PadLeft(13, '0') + agora.ToString("yyMM")
                            + protocolo.ToString().PadLeft(9, '0');
             var guardado = new XmlDocument();
             guardado.AppendChild(guardado.ImportNode(dps, true));
             notas[protocolo.ToString()] = new Nota
             {
-                Dps = guardado, IdDps = id, Prestador = prestador, CLocEmi = Valor(infDps, "cLocEmi"),
+                Dps = guardado, IdDps = id, Prestador = prestador, CLocEmi = cLocEmi,
                 DhRecebimento = agora.ToString("yyyy-MM-ddTHH:mm:sszzz"), NDps = Valor(infDps, "nDPS"),
                 Serie = Valor(infDps, "serie"), Numero = numero, Chave = chave + DigitoVerificador(chave)
             };
