@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using nfsecomum;
@@ -107,7 +109,20 @@ namespace tests
         {
             string numeroNota = Valor(ConsultaLote(Valor(Envia(NovoRps()), "Protocolo")), "Numero");
 
-            XmlDocument resposta = Cancela(numeroNota, servidor.Url);
+            // The event's time is UTC whatever the machine's zone.
+            string zona = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/Sao_Paulo");
+            TimeZoneInfo.ClearCachedData();
+            XmlDocument resposta;
+            try
+            {
+                resposta = Cancela(numeroNota, servidor.Url);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zona);
+                TimeZoneInfo.ClearCachedData();
+            }
             XmlDocument segundo = Cancela(numeroNota, servidor.Url);
 
             Assert.Equal("CancelarNfseResposta", resposta.DocumentElement.LocalName);
@@ -115,7 +130,8 @@ namespace tests
             Assert.Equal(CNPJ, Valor(resposta, "RetCancelamento/CpfCnpj/Cnpj"));
             Assert.Equal("12345", Valor(resposta, "RetCancelamento/InscricaoMunicipal"));
             Assert.Equal("4204202", Valor(resposta, "RetCancelamento/CodigoMunicipio"));
-            Assert.False(string.IsNullOrEmpty(Valor(resposta, "RetCancelamento/DataHora")));
+            DateTime dataHora = DateTime.Parse(Valor(resposta, "RetCancelamento/DataHora"), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+            Assert.InRange(DateTime.UtcNow - dataHora, TimeSpan.Zero, TimeSpan.FromMinutes(1));
             Assert.Null(Valor(segundo, "RetCancelamento"));
             Assert.Equal("E008", Valor(segundo, "ListaMensagemRetorno/Codigo"));
         }

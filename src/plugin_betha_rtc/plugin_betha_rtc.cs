@@ -582,7 +582,7 @@ namespace plugins
             var doc = new System.Xml.XmlDocument();
 
             string ambiente = (envio.Ambiente ?? "H").ToUpper().Equals("P") ? "1" : "2";
-            string dataHora = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"); //2020-07-06T14:51:32.713Z
+            string dataHora = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"); //2020-07-06T14:51:32.713Z
 
             string nNfe = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.Numero;
             string CNPJ = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item;
@@ -613,7 +613,7 @@ namespace plugins
                 infEvento.AppendChild(CriaChildElement("nDFe", nNfe, doc));
 
                 XmlElement pedRegEvento = doc.CreateElement("pedRegEvento");
-                pedRegEvento.SetAttribute("versao", idPedRegEvt);
+                pedRegEvento.SetAttribute("versao", "1.0");
 
                 XmlElement infPedReg = doc.CreateElement("infPedReg");
                 infPedReg.SetAttribute("id", idPedRegEvt);

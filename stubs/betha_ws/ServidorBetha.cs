@@ -173,6 +173,9 @@ namespace betha_ws
                 if (n.Chave == chave)
                     nota = n;
             }
+            string versao = ((XmlElement)pedido.GetElementsByTagName("pedRegEvento", ENOTA)[0]).GetAttribute("versao");
+            if (!Regex.IsMatch(versao, "^[0-9]+\\.[0-9]+$"))
+                return Recusa(resp, "E010", "Versão do pedido de registro de evento inválida: " + versao, "Informe a versão do leiaute.");
             if (nota == null)
                 return Recusa(resp, "E007", "NFS-e de chave " + chave + " não encontrada.", "Informe a chave de acesso da NFS-e.");
             if (nota.Cancelada)
