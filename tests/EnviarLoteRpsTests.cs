@@ -28,5 +28,25 @@ namespace tests
             Assert.Equal(numero, Valor(dps, "infDPS/nDPS"));
             Assert.Equal("1", Valor(dps, "infDPS/serie"));
         }
+
+        [Fact]
+        public void LoteComDoisRpsIdentificaCadaDpsPeloProprioRps()
+        {
+            var envio = NovoRps();
+            var segundo = NovoRps().EnviarLoteRpsEnvio.LoteRps.ListaRps[0];
+            envio.EnviarLoteRpsEnvio.LoteRps.ListaRps = new[] { envio.EnviarLoteRpsEnvio.LoteRps.ListaRps[0], segundo };
+            envio.EnviarLoteRpsEnvio.LoteRps.QuantidadeRps = 2;
+            var rps = segundo.InfDeclaracaoPrestacaoServico.Rps;
+            rps.IdentificacaoRps.Serie = "2";
+            rps.RpsSubstituido = new nfsetipos.tcIdentificacaoRps { Numero = "1", Serie = "1", Tipo = 1 };
+            segundo.InfDeclaracaoPrestacaoServico.Servico.chNFSubstituida = "42042022212345678000195000000000000126120000000012";
+
+            XmlDocument dps = servidor.Dps(Valor(Envia(envio), "Protocolo"));
+
+            string id = "DPS42042022" + CNPJ + "00002" + rps.IdentificacaoRps.Numero.PadLeft(15, '0');
+            Assert.Equal(id, dps.GetElementsByTagName("infDPS", "*")[0].Attributes["id"].Value);
+            Assert.Equal(id, File.ReadAllText(Path.Combine("lotes", CNPJ, rps.IdentificacaoRps.Numero + ".2.1")).Trim());
+            Assert.Equal("42042022212345678000195000000000000126120000000012", Valor(dps, "subst/chSubstda"));
+        }
     }
 }

@@ -717,9 +717,9 @@ namespace plugins
                 tcInfRps infRps = orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Rps;
                 tcInfDeclaracaoPrestacaoServico declaracaoOrig = orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico;
                 dest.infDPS.id = "DPS" + envio.ComplementoLote.DadosPrestador.Endereco.CodigoMunicipio +
-                "2" + orig.LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.Item
-                  + orig.LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Serie.PadLeft(5, '0')
-                   + orig.LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Numero.PadLeft(15, '0');
+                "2" + orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.Item
+                  + orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Serie.PadLeft(5, '0')
+                   + orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Numero.PadLeft(15, '0');
 
                 SalvaArquivoConsultaRps_ChaveDPS(dest.infDPS.id, declaracaoOrig.Prestador.CpfCnpj.Item, infRps.IdentificacaoRps);
 
@@ -744,7 +744,7 @@ namespace plugins
                     dest.infDPS.subst.cMotivo = TSCodJustSubst.Item01;
                     dest.infDPS.subst.xMotivo = null;
 
-                    string nfseSubstituir = orig.LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Servico.chNFSubstituida;
+                    string nfseSubstituir = orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Servico.chNFSubstituida;
                     if (String.IsNullOrWhiteSpace(nfseSubstituir))
                         nfseSubstituir = FunGenericas.BuscaCampoComplementoRps(
                             envio, "chNFSubstituida", infRps.IdentificacaoRps.Numero,
@@ -756,7 +756,7 @@ namespace plugins
                     if (!string.IsNullOrEmpty(nfseSubstituir))
                         dest.infDPS.subst.chSubstda = nfseSubstituir;
 
-                    string codMotivoSubst = orig.LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Servico.cMotivo;
+                    string codMotivoSubst = orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Servico.cMotivo;
                     if (String.IsNullOrWhiteSpace(codMotivoSubst))
                         codMotivoSubst = FunGenericas.BuscaCampoComplementoRps(
                             envio, "codMotivoSubst", infRps.IdentificacaoRps.Numero,
@@ -791,7 +791,7 @@ namespace plugins
                         }
                     }
 
-                    string motivoSubst = orig.LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Servico.motivoSubst;
+                    string motivoSubst = orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Servico.motivoSubst;
                     if (String.IsNullOrWhiteSpace(motivoSubst))
                         motivoSubst = FunGenericas.BuscaCampoComplementoRps(
                             envio, "motivoSubst", infRps.IdentificacaoRps.Numero,
