@@ -10,6 +10,8 @@ namespace nfse_betha_NFSe_v1_00 {
 
         AC,
 
+        AL,
+
         AM,
 
         AP,
