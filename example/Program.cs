@@ -11,7 +11,7 @@ namespace example
     {
         public static int Main(string[] args)
         {
-            if (args.Length == 0)
+            if (args.Length == 0 || (args.Length == 1 && args[0] != "Versao" && args[0] != "RetornaURLs"))
             {
                 Console.WriteLine("uso: dotnet run -- OPERACAO [ARQUIVO] [URL]");
                 return 1;
