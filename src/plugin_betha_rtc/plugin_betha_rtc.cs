@@ -69,9 +69,9 @@ namespace plugins
             XmlElement elemHeader = doc.CreateElement("soapenv", "Header", SOAP_ENV);
             env.AppendChild(elemHeader);
 
-            XmlElement elemXmlns = doc.CreateElement("soapenv", "Body", SOAP_ENV);
-            env.AppendChild(elemXmlns);
-            return elemXmlns;
+            XmlElement elemBody = doc.CreateElement("soapenv", "Body", SOAP_ENV);
+            env.AppendChild(elemBody);
+            return elemBody;
         }
 
         //remove prefixo do nome das tags
@@ -103,13 +103,13 @@ namespace plugins
         public static string CriaSoapEnvelope(XmlElement tagXml)
         {
             XmlDocument doc = new System.Xml.XmlDocument();
-            XmlElement elemXmlns = CriaBodyEnv(doc);
+            XmlElement elemBody = CriaBodyEnv(doc);
 
             string namespaceRemover = "remover";
             XmlElement element = doc.CreateElement("e", tagXml.Name, namespaceRemover);
             CopiaNodes(tagXml, element);
 
-            elemXmlns.AppendChild(element);
+            elemBody.AppendChild(element);
 
             string returnXML = doc.OuterXml.Replace(" xmlns:e=\"" + namespaceRemover + "\"", "");
             return returnXML;
@@ -118,13 +118,13 @@ namespace plugins
         public static string CriaSoapEnvelope(string request, string xmlEnv)
         {
             XmlDocument doc = new System.Xml.XmlDocument();
-            XmlElement elemXmlns = CriaBodyEnv(doc);
+            XmlElement elemBody = CriaBodyEnv(doc);
 
             string namespaceRemover = "remover";
             XmlElement element = doc.CreateElement("e", request, namespaceRemover);
             element.InnerXml = xmlEnv;
 
-            elemXmlns.AppendChild(element);
+            elemBody.AppendChild(element);
 
             string returnXML = doc.OuterXml.Replace(" xmlns:e=\"" + namespaceRemover + "\"", "");
             return returnXML;
@@ -474,10 +474,10 @@ namespace plugins
                     resposta = CriaSoapResposta(tipoResp, elemListNfse, situacao);
 
                     //Gravando arquivo nfse na pasta controle para ser usado em outras consultas
-                    var numeroLote = CaminhoNaPasta("controle", cnpj + "." + numeroNota);
-                    Log.WriteLine("Gravando arquivo pasta controle: \n" + numeroLote
+                    var caminhoChave = CaminhoNaPasta("controle", cnpj + "." + numeroNota);
+                    Log.WriteLine("Gravando arquivo pasta controle: \n" + caminhoChave
                                  + " contendo a chave de acesso " + chaveAcesso);
-                    StreamWriter sw = new StreamWriter(numeroLote);
+                    StreamWriter sw = new StreamWriter(caminhoChave);
                     sw.WriteLine(chaveAcesso);
                     sw.Close();
                 }
@@ -509,15 +509,15 @@ namespace plugins
 
             string protocolo = "";
 
-            string direitorioCompleto = "controle\\" + cnpj + "." + envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Numero.TrimEnd()
+            string caminhoProtocolo = "controle\\" + cnpj + "." + envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Numero.TrimEnd()
                                                      + "." + envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Serie.TrimEnd();
 
-            Log.WriteLine("Diretorio Completo = " + direitorioCompleto);
+            Log.WriteLine("Diretorio Completo = " + caminhoProtocolo);
             try
             {
-                direitorioCompleto = CaminhoNaPasta("controle", cnpj + "." + envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Numero.TrimEnd()
+                caminhoProtocolo = CaminhoNaPasta("controle", cnpj + "." + envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Numero.TrimEnd()
                                                      + "." + envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Serie.TrimEnd());
-                StreamReader sr = new StreamReader(direitorioCompleto);
+                StreamReader sr = new StreamReader(caminhoProtocolo);
                 protocolo = sr.ReadToEnd();
                 sr.Close();
                 Log.WriteLine("Protocolo = " + protocolo);
@@ -550,9 +550,9 @@ namespace plugins
                     numNfe = tmp.ToString();
             }
 
-            var numeroLote = cnpj + "." + numNfe;
-            Log.WriteLine("Procurando arquivo " + numeroLote);
-            string caminhoChave = CaminhoNaPasta("controle", numeroLote);
+            var nomeArquivo = cnpj + "." + numNfe;
+            Log.WriteLine("Procurando arquivo " + nomeArquivo);
+            string caminhoChave = CaminhoNaPasta("controle", nomeArquivo);
             if (File.Exists(caminhoChave))
             {
                 Log.WriteLine("Encontrado arquivo: " + caminhoChave);
@@ -708,9 +708,9 @@ namespace plugins
 
             dest.versao = "1.01";
 
-            DateTime dataAutal = System.DateTime.Now;
+            DateTime dataAtual = System.DateTime.Now;
             string timeZone = "zzz";
-            timeZone = dataAutal.ToString(timeZone);
+            timeZone = dataAtual.ToString(timeZone);
 
             for (int i = 0; i < orig.LoteRps.QuantidadeRps; i++)
             {
@@ -1041,16 +1041,16 @@ namespace plugins
                 if (codigoNbs != null)
                     dest.infDPS.serv.cServ.cNBS = codigoNbs.Replace(".", "");
 
-                var codIntercambio = FunGenericas.BuscaCampoComplementoRps(
+                var codIntContrib = FunGenericas.BuscaCampoComplementoRps(
                                                 envio, "codIntContrib", infRps.IdentificacaoRps.Numero, infRps.IdentificacaoRps.Serie,
                                                 infRps.IdentificacaoRps.Tipo);
 
-                if (string.IsNullOrEmpty(codIntercambio))
-                    codIntercambio = FunGenericas.BuscaComplementosConfigurador(envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item,
+                if (string.IsNullOrEmpty(codIntContrib))
+                    codIntContrib = FunGenericas.BuscaComplementosConfigurador(envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item,
                                      "codIntContrib").Trim().ToUpper();
 
-                if (!string.IsNullOrEmpty(codIntercambio))
-                    dest.infDPS.serv.cServ.cIntContrib = codIntercambio;
+                if (!string.IsNullOrEmpty(codIntContrib))
+                    dest.infDPS.serv.cServ.cIntContrib = codIntContrib;
 
                 dest.infDPS.serv.comExt = new TCComExterior();
                 dest.infDPS.serv.comExt = null;
@@ -1145,15 +1145,15 @@ namespace plugins
                     dest.infDPS.valores.trib.tribMun.tpImunidadeSpecified = true;
                     dest.infDPS.valores.trib.tribMun.exigSusp = new TCExigSuspensa();
 
-                    string tipoImuneImunidadeISS = FunGenericas.BuscaCampoComplementoRps(envio, "tpImunidadeISS", infRps.IdentificacaoRps.Numero, infRps.IdentificacaoRps.Serie,
+                    string tipoImunidadeISS = FunGenericas.BuscaCampoComplementoRps(envio, "tpImunidadeISS", infRps.IdentificacaoRps.Numero, infRps.IdentificacaoRps.Serie,
                                                         infRps.IdentificacaoRps.Tipo);
 
-                    if (string.IsNullOrEmpty(tipoImuneImunidadeISS))
-                        tipoImuneImunidadeISS = FunGenericas.BuscaComplementosConfigurador(envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item, "tpImunidadeISS").Trim().ToUpper();
+                    if (string.IsNullOrEmpty(tipoImunidadeISS))
+                        tipoImunidadeISS = FunGenericas.BuscaComplementosConfigurador(envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item, "tpImunidadeISS").Trim().ToUpper();
 
-                    if (!string.IsNullOrEmpty(tipoImuneImunidadeISS))
+                    if (!string.IsNullOrEmpty(tipoImunidadeISS))
                     {
-                        switch (tipoImuneImunidadeISS)
+                        switch (tipoImunidadeISS)
                         {
                             case "0":
                                 dest.infDPS.valores.trib.tribMun.tpImunidade = TSTipoImunidadeISSQN.Item0;
@@ -1218,9 +1218,9 @@ namespace plugins
                     var indPessoas = "";
                     if ((declaracaoOrig.Prestador != null) && (declaracaoOrig.Tomador != null))
                     {
-                        var cpfCnpj_prestdor = declaracaoOrig.Prestador.CpfCnpj.Item ?? "";
+                        var cpfCnpj_prestador = declaracaoOrig.Prestador.CpfCnpj.Item ?? "";
                         var cpfCnpj_tomador = declaracaoOrig.Tomador.IdentificacaoTomador.CpfCnpj.Item ?? "";
-                        indPessoas = cpfCnpj_prestdor.Equals(cpfCnpj_tomador) ? "0" : "1";
+                        indPessoas = cpfCnpj_prestador.Equals(cpfCnpj_tomador) ? "0" : "1";
                     }
 
                     dest.infDPS.IBSCBS = new nfse_betha_DPS_v1_00.IBSCBS()
@@ -1645,9 +1645,9 @@ namespace plugins
             stream.Close();
 
             var res = request.GetResponse();
-            StreamReader sr2r = new StreamReader(res.GetResponseStream());
-            string resposta = sr2r.ReadToEnd();
-            sr2r.Close();
+            StreamReader sr = new StreamReader(res.GetResponseStream());
+            string resposta = sr.ReadToEnd();
+            sr.Close();
             return resposta;
         }
 
