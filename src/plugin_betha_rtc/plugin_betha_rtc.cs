@@ -415,7 +415,7 @@ namespace plugins
                     consStatus = xmlResp.GetElementsByTagName("ConsultarStatusDpsResposta", "*");
                     Resposta.Erro.ConsultarStatusDpsResposta dps = DeserializeFromXmlNode<Resposta.Erro.ConsultarStatusDpsResposta>(RemovePrefix(consStatus[0]));
                     dataRecebimento = dps.DataHoraRecebimento;
-                    numeroNota = dps.Emissao.NumeroNotaFiscal; ;
+                    numeroNota = dps.Emissao.NumeroNotaFiscal;
                     chaveAcesso = dps.Emissao.ChaveAcesso;
                     numeroDPS = dps.Emissao.NumeroDps;
                     serieDps = dps.Emissao.SerieDps;
@@ -709,8 +709,7 @@ namespace plugins
             dest.versao = "1.01";
 
             DateTime dataAtual = System.DateTime.Now;
-            string timeZone = "zzz";
-            timeZone = dataAtual.ToString(timeZone);
+            string timeZone = dataAtual.ToString("zzz");
 
             for (int i = 0; i < orig.LoteRps.QuantidadeRps; i++)
             {
@@ -725,17 +724,15 @@ namespace plugins
 
                 dest.infDPS.tpAmb = (envio.Ambiente ?? "H").ToUpper() == "P" ? TSTipoAmbiente.Item1 : TSTipoAmbiente.Item2;
 
-                var infDps = dest.infDPS;
-
-                infDps.dhEmi = declaracaoOrig.Rps.DataEmissao.ToString("yyyy-MM-ddTHH:mm:ss") + timeZone;
+                dest.infDPS.dhEmi = declaracaoOrig.Rps.DataEmissao.ToString("yyyy-MM-ddTHH:mm:ss") + timeZone;
                 dest.infDPS.verAplic = "1";
 
                 dest.infDPS.serie = infRps.IdentificacaoRps.Serie;
                 dest.infDPS.nDPS = infRps.IdentificacaoRps.Numero;
-                infDps.dCompet = declaracaoOrig.Competencia.ToString("yyyy-MM-dd");//"2015-04-11";
+                dest.infDPS.dCompet = declaracaoOrig.Competencia.ToString("yyyy-MM-dd");//"2015-04-11";
 
                 dest.infDPS.tpEmit = TSEmitenteDPS.Item1;
-                infDps.cLocEmi = orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Servico.CodigoMunicipio.ToString();
+                dest.infDPS.cLocEmi = orig.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Servico.CodigoMunicipio.ToString();
 
                 if (declaracaoOrig.Rps.RpsSubstituido != null)
                 {
@@ -822,10 +819,6 @@ namespace plugins
 
                     dest.infDPS.prest.end = new TCEndereco();
                     dest.infDPS.prest.end = null;
-
-                    TCEnderNac endBr = new TCEnderNac();
-                    endBr = null;
-
                 }
                 else
                 {
@@ -853,9 +846,6 @@ namespace plugins
 
                     dest.infDPS.prest.end.Item = endBr;
                 }
-
-                TCEnderExt endExt = new TCEnderExt();
-                endExt = null;
 
                 dest.infDPS.prest.regTrib = new TCRegTrib();
                 dest.infDPS.prest.regTrib.regApTribSNSpecified = false;
@@ -1362,13 +1352,13 @@ namespace plugins
                         dest.infDPS.valores.trib.tribFed.piscofins.vBCPisCofins = declaracaoOrig.Servico.Valores.ValorServicos.ToString().Replace(",", ".");
 
                         dest.infDPS.valores.trib.tribFed.piscofins.pAliqPis = "0.65";
-                        decimal nValorPis = declaracaoOrig.Servico.Valores.ValorServicos * (Convert.ToDecimal(0.65) / 100);
+                        decimal nValorPis = declaracaoOrig.Servico.Valores.ValorServicos * (0.65m / 100);
                         dest.infDPS.valores.trib.tribFed.piscofins.vPis = nValorPis.ToString("#0.00").Replace(",", ".");
 
                         dest.infDPS.valores.trib.tribFed.piscofins.vBCPisCofins = declaracaoOrig.Servico.Valores.ValorServicos.ToString().Replace(",", ".");
 
                         dest.infDPS.valores.trib.tribFed.piscofins.pAliqCofins = "3.00";
-                        decimal nValorCofins = declaracaoOrig.Servico.Valores.ValorServicos * (Convert.ToDecimal(3) / 100);
+                        decimal nValorCofins = declaracaoOrig.Servico.Valores.ValorServicos * (3m / 100);
                         dest.infDPS.valores.trib.tribFed.piscofins.vCofins = nValorCofins.ToString("#0.00").Replace(",", ".");
 
                     }
@@ -1394,7 +1384,7 @@ namespace plugins
                     TCTribTotalMonet trbTotalMonet = new TCTribTotalMonet();
                     trbTotalMonet.vTotTribFed = (declaracaoOrig.Servico.Valores.ValorPis +
                             declaracaoOrig.Servico.Valores.ValorCofins + declaracaoOrig.Servico.Valores.ValorInss +
-                             + declaracaoOrig.Servico.Valores.ValorIr + declaracaoOrig.Servico.Valores.ValorCsll).ToString("#0.00").Replace(",", ".");
+                             declaracaoOrig.Servico.Valores.ValorIr + declaracaoOrig.Servico.Valores.ValorCsll).ToString("#0.00").Replace(",", ".");
                     trbTotalMonet.vTotTribEst = "0.00";
                     trbTotalMonet.vTotTribMun = declaracaoOrig.Servico.Valores.ValorIss.ToString("#0.00").Replace(",", ".");
 
@@ -1402,9 +1392,7 @@ namespace plugins
                 }
                 else
                 {
-                    TSTipoIndTotTrib trbTotal = TSTipoIndTotTrib.Item0;
-                    trbTotal = nfse_betha_DPS_v1_00.TSTipoIndTotTrib.Item0;
-                    dest.infDPS.valores.trib.totTrib.Item = trbTotal;
+                    dest.infDPS.valores.trib.totTrib.Item = TSTipoIndTotTrib.Item0;
                 }
             }
             return dest;
@@ -1832,10 +1820,9 @@ namespace plugins
 
             if (resposta.Contains("nfseXmlGZipB64"))
             {
-                ChaveAcesso ca = new ChaveAcesso();
                 DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(ChaveAcesso));
                 MemoryStream stream = new System.IO.MemoryStream(Encoding.UTF8.GetBytes(resposta));
-                ca = (ChaveAcesso)ser.ReadObject(stream);
+                ChaveAcesso ca = (ChaveAcesso)ser.ReadObject(stream);
 
                 byte[] txtGzip = Convert.FromBase64String(ca.getNfseXmlGZipB64());
                 resposta = Unzip(txtGzip);
