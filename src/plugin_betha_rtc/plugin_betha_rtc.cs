@@ -291,11 +291,11 @@ namespace plugins
         {
             Log.WriteLine("plugin_betha_rtc BeltaroEnviarLoteRps " + VersaoFormatada());
 
-            var domSource = ConverteEnviarLoteRpsEnvio_DPS(envio, envio.EnviarLoteRpsEnvio);
+            var dps = ConverteEnviarLoteRpsEnvio_DPS(envio, envio.EnviarLoteRpsEnvio);
 
             Stream str = new MemoryStream(512000);
             XmlSerializer serializer = new XmlSerializer(typeof(TCDPS));
-            serializer.Serialize(str, domSource);
+            serializer.Serialize(str, dps);
             str.Seek(0, SeekOrigin.Begin);
             var data = new byte[str.Length];
             str.Read(data, 0, (int)(str.Length));
@@ -333,8 +333,8 @@ namespace plugins
                     //grava registro no controle para consulta manual posterior em caso de falha na consulta lote
                     if (!Directory.Exists("controle"))
                         Directory.CreateDirectory("controle");
-                    string numeroNota = domSource.infDPS.nDPS;
-                    string serie = domSource.infDPS.serie;
+                    string numeroNota = dps.infDPS.nDPS;
+                    string serie = dps.infDPS.serie;
                     string arquivo = CaminhoNaPasta("controle", envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item + "." + numeroNota.TrimEnd() + "." + serie.TrimEnd());
                     Log.WriteLine("Gravando arquivo pasta controle: \n" + numeroNota.TrimEnd()
                                          + serie + " contendo o protocolo " + protocolo);
@@ -1529,7 +1529,7 @@ namespace plugins
 
         public nfse_betha_eventos.nfse_betha_eventos_v1_00.TCEvento ConverteCancelarNfseEnvioV100(BeltaroCancelarNfseEnvio orig, string chave)
         {
-            string dataZonedAr = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz");
+            string dataHora = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz");
 
             var evento100 = new nfse_betha_eventos.nfse_betha_eventos_v1_00.TCEvento();
             evento100.infEvento = new nfse_betha_eventos.nfse_betha_eventos_v1_00.TCInfEvento();
@@ -1540,7 +1540,7 @@ namespace plugins
             evento100.infEvento.ambGer = nfse_betha_eventos.nfse_betha_eventos_v1_00.TSAmbGeradorEvt.SefinNacional;
             evento100.infEvento.verAplic = "1.00";
             evento100.infEvento.nSeqEvento = "001";
-            evento100.infEvento.dhProc = dataZonedAr;
+            evento100.infEvento.dhProc = dataHora;
 
             evento100.infEvento.pedRegEvento.versao = "1.01";
             evento100.infEvento.pedRegEvento.infPedReg.tpAmb = orig.Ambiente.Equals("p", StringComparison.OrdinalIgnoreCase) ? nfse_betha_eventos.nfse_betha_eventos_v1_00.TSTipoAmbiente.Item1 : nfse_betha_eventos.nfse_betha_eventos_v1_00.TSTipoAmbiente.Item2;
@@ -1556,7 +1556,7 @@ namespace plugins
             evento100.infEvento.pedRegEvento.infPedReg.Item = cpfCnpj.Item;
             evento100.infEvento.pedRegEvento.infPedReg.ItemElementName = cpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.CNPJ ? nfse_betha_eventos.nfse_betha_eventos_v1_00.ItemChoiceType.CNPJAutor : nfse_betha_eventos.nfse_betha_eventos_v1_00.ItemChoiceType.CPFAutor;
 
-            evento100.infEvento.pedRegEvento.infPedReg.dhEvento = dataZonedAr;
+            evento100.infEvento.pedRegEvento.infPedReg.dhEvento = dataHora;
             evento100.infEvento.pedRegEvento.infPedReg.verAplic = "1.00";
 
             var tE101101 = new nfse_betha_eventos.nfse_betha_eventos_v1_00.TE101101()
@@ -1573,7 +1573,7 @@ namespace plugins
 
         public nfse_betha_eventos.nfse_betha_eventos_v1_01.TCEvento ConverteCancelarNfseEnvioV101(BeltaroCancelarNfseEnvio orig, string chave)
         {
-            string dataZonedAr = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz");
+            string dataHora = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz");
             var evento101 = new nfse_betha_eventos.nfse_betha_eventos_v1_01.TCEvento();
             evento101.infEvento = new nfse_betha_eventos.nfse_betha_eventos_v1_01.TCInfEvento();
             evento101.infEvento.pedRegEvento = new nfse_betha_eventos.nfse_betha_eventos_v1_01.TCPedRegEvt();
@@ -1583,7 +1583,7 @@ namespace plugins
             evento101.infEvento.ambGer = nfse_betha_eventos.nfse_betha_eventos_v1_01.TSAmbGeradorEvt.SefinNacional;
             evento101.infEvento.verAplic = "1.00";
             evento101.infEvento.nSeqEvento = "001";
-            evento101.infEvento.dhProc = dataZonedAr;
+            evento101.infEvento.dhProc = dataHora;
 
             evento101.infEvento.pedRegEvento.versao = "1.01";
             evento101.infEvento.pedRegEvento.infPedReg.tpAmb = orig.Ambiente.Equals("p", StringComparison.OrdinalIgnoreCase) ? nfse_betha_eventos.nfse_betha_eventos_v1_01.TSTipoAmbiente.Item1 : nfse_betha_eventos.nfse_betha_eventos_v1_01.TSTipoAmbiente.Item2;
@@ -1598,7 +1598,7 @@ namespace plugins
             evento101.infEvento.pedRegEvento.infPedReg.Item = cpfCnpj.Item;
             evento101.infEvento.pedRegEvento.infPedReg.ItemElementName = cpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.CNPJ ? nfse_betha_eventos.nfse_betha_eventos_v1_01.ItemChoiceType.CNPJAutor : nfse_betha_eventos.nfse_betha_eventos_v1_01.ItemChoiceType.CPFAutor;
 
-            evento101.infEvento.pedRegEvento.infPedReg.dhEvento = dataZonedAr;
+            evento101.infEvento.pedRegEvento.infPedReg.dhEvento = dataHora;
             evento101.infEvento.pedRegEvento.infPedReg.verAplic = "1.00";
 
             var tE101101 = new nfse_betha_eventos.nfse_betha_eventos_v1_01.TE101101()
